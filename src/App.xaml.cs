@@ -1,12 +1,12 @@
 /*
  * Runs once when the application starts, before the window named in StartupUri opens. It switches
- * to the executable's folder and makes sure the two subkeys from RegistryNorranoKeyPath.Get exist
+ * to the executable's folder and makes sure the two subkeys from RegistryGigabyteKeyPath.Get exist
  * under the local machine hive. It then writes a status value into the second subkey and calls the
  * single-instance helper.
  */
 using System.Windows;
 
-using Norrano.WinRegistry;
+using Gigabyte.WinRegistry;
 using Norrano.SystemManagement;
 using Microsoft.Win32;
 
@@ -44,7 +44,7 @@ namespace QCharge
             m_registryKeyManager = new RegistryKeyHandle();
 
             string root, usr;
-            RegistryNorranoKeyPath.Get(REG_SUBKEY_DEFAULT_ROOT_FOLDER, true, out root, out usr);
+            RegistryGigabyteKeyPath.Get(REG_SUBKEY_DEFAULT_ROOT_FOLDER, true, out root, out usr);
 
             // Subkey keeps the second path so later writes go to it.
             Subkey = usr;
