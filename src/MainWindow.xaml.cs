@@ -257,6 +257,9 @@ namespace QCharge
             this.ChangeAppTheme(pInitialAppTheme);
             this.MotherboardProductType = pInitialMotherboardProductType;
             this.ChangeAppGlowBrush(pInitialMotherboardProductType);
+
+            // Init language
+            this.InitLanguageResource();
         }
 
         void InitUserController()
@@ -276,6 +279,7 @@ namespace QCharge
                 {
                     m_themeManager = new GuiSkinInfo();
                     m_themeManager.GuiAccentColorChanged += this.HandleAccentColorChanged;
+                    m_themeManager.GuiAppThemeChanged += this.HandleGuiAppThemeChanged;
                 }
 
                 m_themeManager.GetColor(out pAccentColor);
