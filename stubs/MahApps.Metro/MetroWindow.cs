@@ -1,7 +1,7 @@
 /*
  * Replacement for the MahApps.Metro window: a Window whose border shows the glow brush while it is
  * active and the non-active one while it is not, and whose background and text take the current
- * theme's brushes, so that a theme change shows at once.
+ * theme's brushes, so that a theme change shows at once; before any change, Light with Blue.
  */
 using System;
 using System.Windows;
@@ -30,6 +30,9 @@ namespace MahApps.Metro.Controls
         /// </summary>
         public MetroWindow()
         {
+            // Until the program chooses a style, the window shows the one that DetectAppStyle reports.
+            Tuple<AppTheme, Accent> style = ThemeManager.DetectAppStyle(Application.Current);
+            ThemeManager.ChangeAppStyle(Application.Current, style.Item2, style.Item1);
             this.BorderThickness = new Thickness(1);
             this.SetResourceReference(BackgroundProperty, AppTheme.RES_WINDOW_BACKGROUND_BRUSH);
             this.SetResourceReference(ForegroundProperty, AppTheme.RES_WINDOW_TEXT_BRUSH);
