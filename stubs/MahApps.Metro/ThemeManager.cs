@@ -15,7 +15,7 @@ namespace MahApps.Metro
     /// </summary>
     public class Accent
     {
-        public const string RES_ACCENT_COLOR_BRUSH = "AccentColorBrush";
+        private const string RES_ACCENT_COLOR_BRUSH = "AccentColorBrush";
 
         public Accent(string name, Color color)
         {
@@ -33,8 +33,8 @@ namespace MahApps.Metro
     /// </summary>
     public class AppTheme
     {
-        public const string RES_WINDOW_BACKGROUND_BRUSH = "WindowBackgroundBrush";
-        public const string RES_WINDOW_TEXT_BRUSH = "WindowTextBrush";
+        internal const string RES_WINDOW_BACKGROUND_BRUSH = "WindowBackgroundBrush";
+        internal const string RES_WINDOW_TEXT_BRUSH = "WindowTextBrush";
 
         public AppTheme(string name, Color background, Color text)
         {
