@@ -609,10 +609,11 @@ namespace QCharge
                     return;
                 }
 
+                UInt32 offOn = mFlag_OffOn;
                 if ((USBPortQCMode.ApplePlusMode == m_port0Mode) && (ApplePlusDeviceOnPort0))
                 {
                     m_usbQuickChargeManager.SetPortStatus(0, 1);
-                    if (mFlag_OffOn == 1)
+                    if (offOn == 1)
                     {
                         mFlag_OffOn = 0;
                         m_usbQuickChargeManager.SetPortOffOn(0);
@@ -621,7 +622,7 @@ namespace QCharge
                 if ((USBPortQCMode.ApplePlusMode == m_port1Mode) && (ApplePlusDeviceOnPort1))
                 {
                     m_usbQuickChargeManager.SetPortStatus(1, 1);
-                    if (mFlag_OffOn == 1)
+                    if (offOn == 1)
                     {
                         mFlag_OffOn = 0;
                         m_usbQuickChargeManager.SetPortOffOn(1);

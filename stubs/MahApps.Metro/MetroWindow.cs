@@ -1,7 +1,7 @@
 /*
  * Replacement for the MahApps.Metro window: a Window whose border shows the glow brush while it is
  * active and the non-active one while it is not, and whose background and text take the current
- * theme's brushes, so that a theme change shows at once; before any change, Light with Blue.
+ * theme's brushes, so that a theme change shows at once; before any change, Dark with Blue.
  */
 using System;
 using System.Windows;

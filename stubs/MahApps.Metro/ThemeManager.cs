@@ -102,13 +102,13 @@ namespace MahApps.Metro
         }
 
         /// <summary>
-        /// The theme and accent merged in the application's resources; Light and Blue before the
+        /// The theme and accent merged in the application's resources; Dark and Blue before the
         /// first change.
         /// </summary>
         public static Tuple<AppTheme, Accent> DetectAppStyle(Application application)
         {
             ICollection<ResourceDictionary> merged = application.Resources.MergedDictionaries;
-            AppTheme theme = s_appThemes.FirstOrDefault(t => merged.Contains(t.Resources)) ?? s_appThemes[0];
+            AppTheme theme = s_appThemes.FirstOrDefault(t => merged.Contains(t.Resources)) ?? GetAppTheme("Dark");
             Accent accent = s_accents.FirstOrDefault(a => merged.Contains(a.Resources)) ?? s_accents[0];
             return Tuple.Create(theme, accent);
         }
