@@ -1,10 +1,9 @@
 /*
  * Plain stand-in for the board's ACPI quick-charge device, which is not here: it reports itself
- * supported, gives fixed location paths for the two ports of the stand-in board, and keeps and
- * writes to the console what the program sends each port.
+ * supported, gives fixed location paths for the two ports of the stand-in board, and writes to
+ * the console what the program sends each port.
  */
 using System;
-using System.Collections.Generic;
 
 namespace Gigabyte.WmiAcpi.USB
 {
@@ -22,9 +21,6 @@ namespace Gigabyte.WmiAcpi.USB
     {
         private static readonly string[] s_usb2LocationPaths = { "PCIROOT(0)#PCI(1400)#USBROOT(0)#USB(1)", "PCIROOT(0)#PCI(1400)#USBROOT(0)#USB(2)" };
         private static readonly string[] s_usb3LocationPaths = { "PCIROOT(0)#PCI(1400)#USBROOT(0)#USB(13)", "PCIROOT(0)#PCI(1400)#USBROOT(0)#USB(14)" };
-
-        private readonly Dictionary<uint, uint> m_portModes = new Dictionary<uint, uint>();
-        private readonly Dictionary<uint, uint> m_portStatuses = new Dictionary<uint, uint>();
 
         public bool IsSupported
         {
@@ -48,13 +44,11 @@ namespace Gigabyte.WmiAcpi.USB
 
         public void SetPortMode(uint port, uint mode)
         {
-            m_portModes[port] = mode;
             Console.WriteLine("USB quick charge: port {0} mode {1}", port, mode);
         }
 
         public void SetPortStatus(uint port, uint status)
         {
-            m_portStatuses[port] = status;
             Console.WriteLine("USB quick charge: port {0} status {1}", port, status);
         }
 
