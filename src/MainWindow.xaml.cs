@@ -193,7 +193,7 @@ namespace QCharge
             this.HasLoaded = true;
             if (!CommandLineOptions.IsShowTurboCharge())
             {
-                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, 1);
+                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, VAL_STATUS_STOP);
                 this.Hide();
             }
             Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
@@ -205,7 +205,7 @@ namespace QCharge
 
         private void MainWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, 1);
+            m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, VAL_STATUS_STOP);
             e.Cancel = true;
             this.Hide();
         }
@@ -768,7 +768,7 @@ namespace QCharge
                     ||
                     (!m_blPort1DeviceExist && (m_blPort1DeviceExist != port1Exist)))
                 {
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, 0);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, VAL_STATUS_RUNNING);
                 }
                 m_blPort0DeviceExist = port0Exist;
                 m_blPort1DeviceExist = port1Exist;
@@ -906,7 +906,7 @@ namespace QCharge
             }
 
             //Set Main Window status
-            m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, 0);
+            m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, VAL_STATUS_RUNNING);
 
             if (m_registryKeyManager.IsValueNameExist(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE))
             {
@@ -1024,7 +1024,7 @@ namespace QCharge
             }
 
             m_registryKeyManager.ReadDwordValue(RegistryHive.LocalMachine, Subkey, REG_MAIN_WINDOW_STATUS, out uiValue);
-            if (uiValue == 0)
+            if (uiValue == VAL_STATUS_RUNNING)
             {
                 Application.Current.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
                 {
