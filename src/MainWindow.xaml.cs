@@ -811,16 +811,16 @@ namespace QCharge
             {
                 case UsbPortMode.Normal:
                     m_port0Mode = USBPortQCMode.NormalMode;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, 0);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, (uint)USBPortQCMode.NormalMode);
                     break;
                 case UsbPortMode.DCP:
                     m_port0Mode = USBPortQCMode.DcpMode;
                     firstUsbPortUserControl.IsDeviceExist = true;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, 1);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, (uint)USBPortQCMode.DcpMode);
                     break;
                 case UsbPortMode.ApplePlus:
                     m_port0Mode = USBPortQCMode.ApplePlusMode;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, 2);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, (uint)USBPortQCMode.ApplePlusMode);
                     break;
             }
             SetUsbPortMode(0, m_port0Mode);
@@ -836,16 +836,16 @@ namespace QCharge
             {
                 case UsbPortMode.Normal:
                     m_port1Mode = USBPortQCMode.NormalMode;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, 0);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, (uint)USBPortQCMode.NormalMode);
                     break;
                 case UsbPortMode.DCP:
                     m_port1Mode = USBPortQCMode.DcpMode;
                     secondUsbPortUserControl.IsDeviceExist = true;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, 1);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, (uint)USBPortQCMode.DcpMode);
                     break;
                 case UsbPortMode.ApplePlus:
                     m_port1Mode = USBPortQCMode.ApplePlusMode;
-                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, 2);
+                    m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, (uint)USBPortQCMode.ApplePlusMode);
                     break;
             }
             SetUsbPortMode(1, m_port1Mode);
@@ -928,7 +928,7 @@ namespace QCharge
             else
             {
                 m_port0Mode = USBPortQCMode.NormalMode;
-                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, 0);
+                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT0_MODE, (uint)USBPortQCMode.NormalMode);
                 firstUsbPortUserControl.normalRadioButton.IsChecked = true;
             }
 
@@ -953,7 +953,7 @@ namespace QCharge
             else
             {
                 m_port1Mode = USBPortQCMode.NormalMode;
-                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, 0);
+                m_registryKeyManager.WriteDwordValue(RegistryHive.LocalMachine, Subkey, REG_PORT1_MODE, (uint)USBPortQCMode.NormalMode);
                 secondUsbPortUserControl.normalRadioButton.IsChecked = true;
             }
 
