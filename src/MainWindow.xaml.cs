@@ -563,7 +563,7 @@ namespace QCharge
 
         private Boolean USBTryMyDeviceConnection()
         {
-            ChcekUsbPortStatus();
+            CheckUsbPortStatus();
             SetUsbPortMode(0, m_port0Mode);
             SetUsbPortMode(1, m_port1Mode);
 
@@ -599,7 +599,7 @@ namespace QCharge
 
             lock (m_USBDeviceAttachedLocker)
             {
-                ChcekUsbPortStatus();
+                CheckUsbPortStatus();
 
                 if (mFlag_Resume == 1)
                 {
@@ -641,7 +641,7 @@ namespace QCharge
 
             lock (m_USBDeviceRemovedLocker)
             {
-                ChcekUsbPortStatus();
+                CheckUsbPortStatus();
 
                 if ((USBPortQCMode.ApplePlusMode == m_port0Mode) && (false == ApplePlusDeviceOnPort0))
                 {
@@ -681,7 +681,7 @@ namespace QCharge
             MessageBox.Show("Disconnected!");
         }
 
-        private void ChcekUsbPortStatus()
+        private void CheckUsbPortStatus()
         {
             int i = 0;
             ApplePlusDeviceOnPort0 = false;
@@ -826,7 +826,7 @@ namespace QCharge
             SetUsbPortMode(0, m_port0Mode);
             if (USBPortQCMode.DcpMode != m_port0Mode)
             {
-                ChcekUsbPortStatus();
+                CheckUsbPortStatus();
             }
         }
 
@@ -851,7 +851,7 @@ namespace QCharge
             SetUsbPortMode(1, m_port1Mode);
             if (USBPortQCMode.DcpMode != m_port1Mode)
             {
-                ChcekUsbPortStatus();
+                CheckUsbPortStatus();
             }
         }
 
